@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[RequireComponent (typeof(Camera))]
+public class CameraFixWidth : MonoBehaviour {
+
+	private Camera mainCamera;
+
+	/// <summary>
+	/// Runs once at start, so resolution changes after that are not applied to orthographicSize.
+	/// </summary>
+	void Start () {
+		mainCamera = GetComponent<Camera>();
+		var unitsPerPixel152 = mainCamera.orthographicSize;
+
+		mainCamera.orthographicSize = unitsPerPixel152 * (Screen.width / Screen.height);
+	}
+
+	void Update () {
+	}
+}

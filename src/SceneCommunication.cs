@@ -1,0 +1,39 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class SceneCommunication {
+	
+	private SceneName _name;
+	
+	/// <summary>
+	/// The list is static, so messages outlive a scene load while the app runs.
+	/// </summary>
+	static private List<CommunicationData> _messages = new List<CommunicationData>();
+
+	public SceneCommunication (SceneName name) {
+		_name = name;
+	}
+	
+	public void SendMessage (SceneName sceneName, object data) {
+		_messages.Add(new CommunicationData(_name, sceneName, data));
+	}
+	
+	/// <summary>
+	/// Returns the messages for this scene, then clears the whole queue, including messages for
+	/// other scenes.
+	/// </summary>
+	public List<CommunicationData> RetrieveMessages () {
+		List<CommunicationData> messages = new List<CommunicationData>();
+
+		for (var i = 0; i < _messages.Count; i++) {
+			CommunicationData message = _messages[i];
+			if (message.Reciever == _name) {
+				messages.Add(message);
+			}
+		}
+
+		_messages.Clear();
+
+		return messages;
+	}
+}
