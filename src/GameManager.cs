@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Tracks how far right the character has moved since it spawned, and ends the run when it falls.
 /// </summary>
-public class GameManager : MonoBehaviour 
+public class GameManager : Singleton<GameManager> 
 {
     public delegate void DistanceChangeCallback(float distance);
     public DistanceChangeCallback OnDistanceChange;
@@ -65,9 +65,8 @@ public class GameManager : MonoBehaviour
     {
         if (PlayerCharacter)
         {
-            // This compares the raw offset with the halved Distance. For example, an offset of 3
-            // against a stored 4 gives a Distance of 2, which is smaller, so it updates.
-            if (playerCharacter.transform.position.x - characterStartPosition > Distance)
+            // The raw offset is compared with the raw distance, so only a farther point updates it.
+            if (playerCharacter.transform.position.x - characterStartPosition > distance)
             {
                 Distance = playerCharacter.transform.position.x - characterStartPosition;
             }
@@ -76,8 +75,8 @@ public class GameManager : MonoBehaviour
 
     public void Fall()
     {
-        // The score manager saves the raw distance. The popup shows the halved, rounded Distance.
-        bool hasBeenSaved = Singleton<ScoreManager>.Instance.Save(distance);
+        // The score manager saves the halved, rounded Distance that the popup shows.
+        bool hasBeenSaved = Singleton<ScoreManager>.Instance.Save(Distance);
         Singleton<PostgamePopup>.Instance.Show(Distance, hasBeenSaved);
     }
 

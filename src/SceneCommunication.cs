@@ -19,8 +19,8 @@ public class SceneCommunication {
 	}
 	
 	/// <summary>
-	/// Returns the messages for this scene, then clears the whole queue, including messages for
-	/// other scenes.
+	/// Returns the messages for this scene and takes them out of the queue; messages for other
+	/// scenes stay.
 	/// </summary>
 	public List<CommunicationData> RetrieveMessages () {
 		List<CommunicationData> messages = new List<CommunicationData>();
@@ -32,7 +32,7 @@ public class SceneCommunication {
 			}
 		}
 
-		_messages.Clear();
+		_messages.RemoveAll(message => message.Reciever == _name);
 
 		return messages;
 	}

@@ -1,0 +1,6 @@
+public interface ISocialAPIAdapter
+{
+    void Init(SocialAPIManager.OnInitCallback callback);
+    void Login(SocialAPIManager.OnLoginCallback callback);
+    void Logout(SocialAPIManager.OnLogoutCallback callback);
+}
