@@ -33,6 +33,8 @@ public class SwipeInput : MonoBehaviour,
 
 		allow = true;
 		// Once Time seconds have passed, allow turns false and a slower release reports nothing.
+		// An earlier press's timer is cancelled, so it cannot cut this press short.
+		CancelInvoke("Disallow");
 		Invoke("Disallow", Time);
 	}
 
