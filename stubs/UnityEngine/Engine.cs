@@ -20,7 +20,7 @@ namespace UnityEngine
             public int Frame;
         }
 
-        public const float FrameTime = 1f / 60f;
+        private const float FrameTime = 1f / 60f;
         public static readonly HashSet<KeyCode> HeldKeys = new HashSet<KeyCode>();
         public static bool HasQuit;
 
@@ -129,7 +129,7 @@ namespace UnityEngine
             {
                 if (p.Due <= Time.time && invokes.Remove(p) && !p.Owner.destroyed)
                 {
-                    Call(p.Owner, p.Method);
+                    Send(p.Owner, p.Method);
                 }
             }
             foreach (Pending p in routines.ToArray())
@@ -247,11 +247,6 @@ namespace UnityEngine
                 Debug.LogException(e.InnerException);
                 return null;
             }
-        }
-
-        internal static object Call(MonoBehaviour b, string method)
-        {
-            return Send(b, method);
         }
 
         internal static void Register(GameObject go)

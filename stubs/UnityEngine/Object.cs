@@ -254,7 +254,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine((System.Collections.IEnumerator)Engine.Call(this, methodName));
+            return StartCoroutine((System.Collections.IEnumerator)Engine.Send(this, methodName));
         }
     }
 
