@@ -107,17 +107,20 @@ public static class Commands
     {
         Engine.Frame(() =>
         {
-            foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>().Where(h => kind == "down"))
+            foreach (Component c in go.GetComponents<Component>())
             {
-                h.OnPointerDown(data);
-            }
-            foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>().Where(h => kind == "up"))
-            {
-                h.OnPointerUp(data);
-            }
-            foreach (IPointerClickHandler h in go.GetComponents<IPointerClickHandler>().Where(h => kind == "click"))
-            {
-                h.OnPointerClick(data);
+                if (kind == "down" && c is IPointerDownHandler down)
+                {
+                    down.OnPointerDown(data);
+                }
+                else if (kind == "up" && c is IPointerUpHandler up)
+                {
+                    up.OnPointerUp(data);
+                }
+                else if (kind == "click" && c is IPointerClickHandler click)
+                {
+                    click.OnPointerClick(data);
+                }
             }
         });
     }
