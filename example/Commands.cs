@@ -14,7 +14,7 @@ public static class Commands
 {
     public const string Help = @"Commands, one a line:
   wait SECONDS                   run SECONDS of game time
-  click NAME METHOD [ARG]        call a public METHOD on the active object NAME (or component type NAME), as a button does
+  click NAME METHOD [ARG]        call a public METHOD (an enum ARG by its name) on the active object NAME (or component type NAME), as a button does
   key KEY                        hold KeyCode KEY (e.g. Escape) for one frame
   pointer NAME down|up|click X Y a pointer event at (X, Y) on the object NAME
   collide NAME OTHER             NAME touches OTHER (e.g. collide RightEgrang Ground)
@@ -48,8 +48,8 @@ public static class Commands
                     break;
                 case "collide":
                 case "leave":
-                    GameObject other = Find(w[2]);
-                    Engine.Frame(() => Find(w[1]).SendMessage(w[0] == "collide" ? "OnCollisionEnter2D" : "OnCollisionExit2D", new Collision2D(other)));
+                    GameObject go = Find(w[1]), other = Find(w[2]);
+                    Engine.Frame(() => go.SendMessage(w[0] == "collide" ? "OnCollisionEnter2D" : "OnCollisionExit2D", new Collision2D(other)));
                     break;
                 case "move":
                     Find(w[1]).transform.position += new Vector3(Number(w[2]), Number(w[3]), 0);
@@ -62,7 +62,7 @@ public static class Commands
                     break;
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is InvalidOperationException)
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is InvalidOperationException || e is InvalidCastException)
         {
             Console.WriteLine(e is IndexOutOfRangeException ? "Missing words: see the commands above" : e.Message);
         }
@@ -94,7 +94,7 @@ public static class Commands
                 ParameterInfo[] p = m.GetParameters();
                 if (m.Name == method && p.Length == (arg == null ? 0 : 1))
                 {
-                    object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, p[0].ParameterType, CultureInfo.InvariantCulture) };
+                    object[] args = arg == null ? new object[0] : new[] { p[0].ParameterType.IsEnum ? Enum.Parse(p[0].ParameterType, arg) : Convert.ChangeType(arg, p[0].ParameterType, CultureInfo.InvariantCulture) };
                     Engine.Frame(() => m.Invoke(target, args));
                     return;
                 }

@@ -11,6 +11,7 @@ public class SocialPopup : Singleton<SocialPopup> {
 		if (!DestroIfDuplicate(this)) {
 			SocialAPIManager.Instance.OnInit += OnInit;
 			SocialAPIManager.Instance.OnLogin += OnLogin;
+			SocialAPIManager.Instance.OnLogout += OnLogout;
 		}
 	}
 
@@ -19,6 +20,9 @@ public class SocialPopup : Singleton<SocialPopup> {
 	}
 	public void OnLogin (bool isLogin, string userId) {
 		loginPopup.ShowNow(isLogin);
+	}
+	public void OnLogout (bool isLogout) {
+		loginPopup.ShowNow(!isLogout);
 	}
 	void Start () {
 	}

@@ -153,11 +153,9 @@ public class JobTests : GameTest
         Assert.False(Shown("LoginPopup/SignedOut"));
         Run("wait 1.1");
         Assert.Equal("Hide", State("LoginPopup"));
-        bool loggedOut = false;
-        SocialAPIManager.Instance.OnLogout += ok => loggedOut = ok;
-        SocialAPIManager.Instance.Logout(SocialProvider.Facebook);
-        Assert.True(loggedOut);
+        Run("click SocialAPIManager Logout Facebook");
         Assert.False(FB.IsLoggedIn);
+        Assert.True(Shown("LoginPopup/SignedOut"));
     }
 
     [Fact]

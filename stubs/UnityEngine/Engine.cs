@@ -100,7 +100,8 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: Start, FixedUpdate, Update, then what the player or physics does this frame
-        /// (during), Invoke timers, coroutines, LateUpdate, destroys and scene loads.
+        /// (during; an exception in it is logged, as in Unity), Invoke timers, coroutines, LateUpdate,
+        /// destroys and scene loads.
         /// </summary>
         public static void Frame(Action during = null)
         {
@@ -121,9 +122,13 @@ namespace UnityEngine
                 SendAll("FixedUpdate");
             }
             SendAll("Update");
-            if (during != null)
+            try
             {
-                during();
+                during?.Invoke();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
             }
             foreach (Pending p in invokes.ToArray())
             {
