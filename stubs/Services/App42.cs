@@ -2,9 +2,7 @@
 // data folder, read and written on each call; callbacks run at once, inside the call.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.Json;
 using com.shephertz.app42.paas.sdk.csharp.game;
 
 namespace com.shephertz.app42.paas.sdk.csharp
@@ -80,7 +78,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.game
                 all[gameName] = new List<Entry>();
             }
             all[gameName].Add(new Entry { user = userName, value = score });
-            File.WriteAllText(ScoresFile(), JsonSerializer.Serialize(all));
+            UnityEngine.DataFile.Write("scores.json", all);
             Succeed(cb, gameName, new[] { new Game.Score { userName = userName, value = score } });
         }
 
@@ -153,17 +151,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.game
 
         private static Dictionary<string, List<Entry>> Load()
         {
-            string path = ScoresFile();
-            if (!File.Exists(path))
-            {
-                return new Dictionary<string, List<Entry>>();
-            }
-            return JsonSerializer.Deserialize<Dictionary<string, List<Entry>>>(File.ReadAllText(path));
-        }
-
-        private static string ScoresFile()
-        {
-            return Path.Combine(UnityEngine.Application.persistentDataPath, "scores.json");
+            return UnityEngine.DataFile.Read<Dictionary<string, List<Entry>>>("scores.json");
         }
     }
 }

@@ -2,7 +2,6 @@
 // FB_USER_NAME, and remembers signed-in users in fb_users.json in the data folder.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text.Json;
 using Facebook;
 
@@ -62,7 +61,7 @@ public static class FB
             string name = Environment.GetEnvironmentVariable("FB_USER_NAME") ?? "";
             Dictionary<string, string> users = KnownUsers();
             users[id] = name;
-            File.WriteAllText(UsersFile(), JsonSerializer.Serialize(users));
+            UnityEngine.DataFile.Write("fb_users.json", users);
             IsLoggedIn = true;
             UserId = id;
             AccessToken = "token-" + id;
@@ -97,17 +96,7 @@ public static class FB
     // Users who have signed in through this stand-in: id -> name.
     internal static Dictionary<string, string> KnownUsers()
     {
-        string path = UsersFile();
-        if (!File.Exists(path))
-        {
-            return new Dictionary<string, string>();
-        }
-        return JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path));
-    }
-
-    private static string UsersFile()
-    {
-        return Path.Combine(UnityEngine.Application.persistentDataPath, "fb_users.json");
+        return UnityEngine.DataFile.Read<Dictionary<string, string>>("fb_users.json");
     }
 
     private static string Profile(string id, string name)

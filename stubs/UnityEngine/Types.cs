@@ -186,6 +186,29 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// The stand-ins' JSON files in the data folder: read whole, or a new value when there is
+    /// none yet, and written whole.
+    /// </summary>
+    internal static class DataFile
+    {
+        internal static string PathOf(string name)
+        {
+            return Path.Combine(Application.persistentDataPath, name);
+        }
+
+        internal static T Read<T>(string name) where T : new()
+        {
+            string path = PathOf(name);
+            return File.Exists(path) ? JsonSerializer.Deserialize<T>(File.ReadAllText(path)) : new T();
+        }
+
+        internal static void Write<T>(string name, T value)
+        {
+            File.WriteAllText(PathOf(name), JsonSerializer.Serialize(value));
+        }
+    }
+
     public class AsyncOperation
     {
         internal readonly string Scene;
@@ -211,11 +234,11 @@ namespace UnityEngine
         {
             get
             {
-                string path = Path.Combine(Application.persistentDataPath, "prefs.json");
+                string path = DataFile.PathOf("prefs.json");
                 if (path != file)
                 {
                     file = path;
-                    values = File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)) : new Dictionary<string, string>();
+                    values = DataFile.Read<Dictionary<string, string>>("prefs.json");
                 }
                 return values;
             }
@@ -248,7 +271,7 @@ namespace UnityEngine
 
         public static void Save()
         {
-            File.WriteAllText(Path.Combine(Application.persistentDataPath, "prefs.json"), JsonSerializer.Serialize(Values));
+            DataFile.Write("prefs.json", Values);
         }
     }
 
