@@ -15,7 +15,7 @@ public static class Commands
     public const string Help = @"Commands, one a line:
   wait SECONDS                   run SECONDS of game time
   click NAME METHOD [ARG]        call a public METHOD (an enum ARG by its name) on the active object NAME (or component type NAME), as a button does
-  key KEY                        hold KeyCode KEY (e.g. Escape) for one frame
+  key KEY                        hold KeyCode KEY (e.g. Escape) for one frame, then release it for one
   pointer NAME down|up|click X Y a pointer event at (X, Y) on the object NAME
   collide NAME OTHER             NAME touches OTHER (e.g. collide RightEgrang Ground)
   leave NAME OTHER               NAME stops touching OTHER
@@ -42,6 +42,7 @@ public static class Commands
                     Engine.HeldKeys.Add(key);
                     Engine.Frame();
                     Engine.HeldKeys.Remove(key);
+                    Engine.Frame();
                     break;
                 case "pointer":
                     Pointer(Find(w[1]), w[2], new PointerEventData { position = new Vector2(Number(w[3]), Number(w[4])) });

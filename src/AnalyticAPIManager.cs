@@ -94,9 +94,7 @@ public class AnalyticAPIManager : Singleton<AnalyticAPIManager>
     {
         for (int a = 0; a < Adapters.Count; a++)
         {
-            // The argument order of revenue, shipping and tax here differs from the overload
-            // below.
-            Adapters[a].LogTransaction(transID, affiliation, revenue, shipping, tax);
+            Adapters[a].LogTransaction(transID, affiliation, revenue, tax, shipping);
         }
     }
 

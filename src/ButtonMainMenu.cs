@@ -36,9 +36,8 @@ public class ButtonMainMenu : BasicPopup<ButtonMainMenu> {
 
     // Update is called once per frame
     void Update() {
-        // GetKey is true on every frame the key is held, so a long press can close several popups
-        // on consecutive frames.
-        if (Input.GetKey(KeyCode.Escape)) {
+        // GetKeyDown is true only on the frame the key goes down, so a long press closes one popup.
+        if (Input.GetKeyDown(KeyCode.Escape)) {
             // Escape closes only the first open popup in this order.
             if (Singleton<CustomizationPopup>.Instance.IsShowing) {
                 Singleton<CustomizationPopup>.Instance.Hide();

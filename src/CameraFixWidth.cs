@@ -12,7 +12,7 @@ public class CameraFixWidth : MonoBehaviour {
 		mainCamera = GetComponent<Camera>();
 		var unitsPerPixel152 = mainCamera.orthographicSize;
 
-		mainCamera.orthographicSize = unitsPerPixel152 * (Screen.width / Screen.height);
+		mainCamera.orthographicSize = unitsPerPixel152 * ((float)Screen.width / Screen.height);
 	}
 
 	void Update () {

@@ -20,9 +20,11 @@ public class CharacterManager : Singleton<CharacterManager>
 
     public void Spawn()
     {
-        // Clears any previous character under the spawn point before a new one is created.
+        // Clears any previous character under the spawn point, and its tap handler, before a new
+        // one is created.
         for (int a = 0; a < SpawnPoint.transform.childCount; a++)
         {
+            Singleton<InputManager>.Instance.OnMove -= SpawnPoint.transform.GetChild(a).GetComponent<Character>().Move;
             Destroy(SpawnPoint.transform.GetChild(a).gameObject);
         }
 

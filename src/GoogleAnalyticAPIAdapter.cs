@@ -76,7 +76,7 @@ public class GoogleAnalyticAPIAdapter : MonoBehaviour, IAnalyticAPIAdapter
 
     public void LogTransaction(string transID, string affiliation, double revenue, double tax, double shipping)
     {
-        GoogleAnalyticsV3.Instance.LogTransaction(transID, affiliation, revenue, shipping, tax);
+        GoogleAnalyticsV3.Instance.LogTransaction(transID, affiliation, revenue, tax, shipping);
     }
 
     public void LogTransaction(string transID, string affiliation, double revenue, double tax, double shipping, string currencyCode)

@@ -167,7 +167,7 @@ public class ItemButton : MonoBehaviour
     {
         if (OnUsed != null)
         {
-            OnUsed = null;
+            OnUsed -= CheckItemUsed;
         }
     }
 }

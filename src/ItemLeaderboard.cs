@@ -76,7 +76,9 @@ public class ItemLeaderboard : MonoBehaviour {
 
         // Waits until the download completes before reading the image.
         yield return url;
-        url.LoadImageIntoTexture(textFb2);
-        Photo.texture = textFb2;
+        if (url.error == null) {
+            url.LoadImageIntoTexture(textFb2);
+            Photo.texture = textFb2;
+        }
     }
 }

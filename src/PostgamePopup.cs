@@ -23,7 +23,9 @@ public class PostgamePopup : BasicPopup<PostgamePopup> {
 	/// </summary>
 	public void Show (float score, bool isNewBestScore) {
 		AnalyticAPIManager.Instance.LogEvent("Playing", "Finish", "Finish Playing", (long)(score*100));
-		AnalyticAPIManager.Instance.LogEvent("Playing", "New Best Score", "New Best Score", (long)(score*100));
+		if (isNewBestScore) {
+			AnalyticAPIManager.Instance.LogEvent("Playing", "New Best Score", "New Best Score", (long)(score*100));
+		}
 		NewBestScore.text = score + " M";
 		NotNewBestScore.text = score + " M";
 

@@ -154,6 +154,8 @@ public class ScoreManager : Singleton<ScoreManager> {
 
 		void Start ()
 		{
+				// Awake has subscribed already; removing that one first keeps a single handler.
+				Singleton<SocialAPIManager>.Instance.OnLogin -= OnLogin;
 				Singleton<SocialAPIManager>.Instance.OnLogin += OnLogin;
 		}
 

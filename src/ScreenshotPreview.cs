@@ -23,6 +23,7 @@ public class ScreenshotPreview : Singleton<ScreenshotPreview> {
 		image.enabled = true;
 		border.enabled = true;
 
+		CancelInvoke("Hide");
 		Invoke("Hide", time);
 		IsShowing = true;
 	}

@@ -85,7 +85,9 @@ public class TouchCounterInput : MonoBehaviour,
 			if (!ManualStar) {
 				isRecording = true;
 				touchCounter = 1;
-				Invoke("StopRecording", RecordingTime);
+				if (!ManualStop) {
+					Invoke("StopRecording", RecordingTime);
+				}
 			}
 		}
 	}

@@ -71,6 +71,10 @@ public class UpdateChecker :  Singleton<UpdateChecker> {
 		WWW www = new WWW(VERSION_URL);
 		
 		yield return www;
+		// A reply after the timer has reported no new version is dropped, so listeners get one result.
+		if (IsUpdateFinish) {
+			yield break;
+		}
 		
 		if (www.error == null) {
 			Debug.Log(www.text);

@@ -85,6 +85,8 @@ public class JobTests : GameTest
         Assert.False(first);
         Assert.Equal(0f, GameManager.Instance.Distance);
         Assert.True(Shown("Character(Clone)/egrang_1"));
+        Run("click InputManager Move");
+        Assert.Equal(RotatingRight, Step);
         Play(2);
         Assert.True(Shown("PostgamePopup/NotNewBest"));
         Assert.Equal("1 M", TextOf("NotNewBestScore"));
@@ -183,7 +185,7 @@ public class JobTests : GameTest
         Environment.SetEnvironmentVariable("FB_USER_NAME", "Ann");
         Run("click LeaderboardPopup Login", "wait 0.1");
         Assert.False(Shown("LeaderboardPopup/LoginButton"));
-        string[] rows = { "ItemOther(Clone) 1 Bob 5 photo", "ItemUser(Clone) 2 Ann 3 photo" };
+        string[] rows = { "ItemOther(Clone) 1 Bob 5 -", "ItemUser(Clone) 2 Ann 3 -" };
         Assert.Equal(rows, Rows("GlobalList"));
         Assert.Equal(rows, Rows("FriendList"));
         Assert.Equal(0f, Find("Friend").transform.localScale.x);
@@ -248,7 +250,13 @@ public class JobTests : GameTest
     public void J16_EscapeClosesPopupThenAsksToExit()
     {
         StartGame();
-        Run("click ButtonMainMenu Credit", "key Escape");
+        Run("click ButtonMainMenu Credit", "click ButtonMainMenu Leaderboard");
+        Engine.HeldKeys.Add(KeyCode.Escape);
+        Run("wait 0.05");
+        Engine.HeldKeys.Clear();
+        Assert.Equal("Hide", State("LeaderboardPopup"));
+        Assert.Equal("Show", State("CreaditPopup"));
+        Run("wait 0.05", "key Escape");
         Assert.Equal("Hide", State("CreaditPopup"));
         Assert.Equal("Hide", State("ConfirmationPopup"));
         Run("key Escape");
@@ -288,6 +296,10 @@ public class JobTests : GameTest
         Assert.InRange(at.x, 3.9f, 4f);
         Assert.InRange(at.y, 1.9f, 2f);
         Assert.Equal(-10f, at.z);
+        Engine.Reset();
+        Screen.width = 360;
+        StartGame();
+        Assert.Equal(2.5f, Get<Camera>("Camera").orthographicSize);
     }
 
     [Fact]
@@ -309,6 +321,11 @@ public class JobTests : GameTest
         Assert.DoesNotContain("Touches", Out);
         Run("wait 0.5");
         Assert.Contains("Touches 3", Out);
+        Get<TouchCounterInput>("TouchCounterInput").ManualStop = true;
+        Run("pointer TouchCounterInput down 0 0", "wait 1");
+        Assert.DoesNotContain("Touches 1", Out);
+        Run("click TouchCounterInput StopCounting");
+        Assert.Contains("Touches 1", Out);
     }
 
     [Fact]

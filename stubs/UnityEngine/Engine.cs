@@ -22,6 +22,7 @@ namespace UnityEngine
 
         private const float FrameTime = 1f / 60f;
         public static readonly HashSet<KeyCode> HeldKeys = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> HeldLastFrame = new HashSet<KeyCode>();
         public static bool HasQuit;
 
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -58,6 +59,7 @@ namespace UnityEngine
             loading = new List<AsyncOperation>();
             levelToLoad = null;
             HeldKeys.Clear();
+            HeldLastFrame.Clear();
             HasQuit = false;
             Time.time = 0;
             Time.timeScale = 1;
@@ -168,6 +170,8 @@ namespace UnityEngine
                 DestroyNow(o);
             }
             toDestroy.Clear();
+            HeldLastFrame.Clear();
+            HeldLastFrame.UnionWith(HeldKeys);
             inFrame = false;
             if (levelToLoad != null)
             {

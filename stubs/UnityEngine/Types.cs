@@ -118,9 +118,9 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static bool GetKey(KeyCode key)
+        public static bool GetKeyDown(KeyCode key)
         {
-            return Engine.HeldKeys.Contains(key);
+            return Engine.HeldKeys.Contains(key) && !Engine.HeldLastFrame.Contains(key);
         }
     }
 
