@@ -10,9 +10,7 @@ public class CameraFixWidth : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		mainCamera = GetComponent<Camera>();
-		var unitsPerPixel152 = mainCamera.orthographicSize;
-
-		mainCamera.orthographicSize = unitsPerPixel152 * ((float)Screen.width / Screen.height);
+		mainCamera.orthographicSize *= (float)Screen.width / Screen.height;
 	}
 
 	void Update () {
