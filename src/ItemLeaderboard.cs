@@ -49,15 +49,15 @@ public class ItemLeaderboard : MonoBehaviour {
 
         Score.text = score.ToString();
 
-        FB.API("/" + UserId, HttpMethod.GET,delegate (FBResult resutlt) {
-            if (resutlt.Error == null) {
-                Debug.Log(resutlt.Text);
-                Dictionary<string, System.Object> dict = Facebook.MiniJSON.Json.Deserialize(resutlt.Text) as Dictionary<string, System.Object>;
+        FB.API("/" + UserId, HttpMethod.GET,delegate (FBResult result) {
+            if (result.Error == null) {
+                Debug.Log(result.Text);
+                Dictionary<string, System.Object> dict = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, System.Object>;
                 // Reads the name field from the Graph API user JSON.
                 Name.text = dict["name"].ToString();
             }
             else {
-                Debug.Log(resutlt.Error);
+                Debug.Log(result.Error);
             }
         });
 
@@ -71,14 +71,14 @@ public class ItemLeaderboard : MonoBehaviour {
     /// </summary>
     IEnumerator UserImage(string UserId ) {
 
-        WWW url = new WWW("https://graph.facebook.com/" + UserId + "/picture?type=large");
-        Texture2D textFb2 = new Texture2D(128, 128, TextureFormat.DXT1, false);
+        WWW www = new WWW("https://graph.facebook.com/" + UserId + "/picture?type=large");
+        Texture2D texture = new Texture2D(128, 128, TextureFormat.DXT1, false);
 
         // Waits until the download completes before reading the image.
-        yield return url;
-        if (url.error == null) {
-            url.LoadImageIntoTexture(textFb2);
-            Photo.texture = textFb2;
+        yield return www;
+        if (www.error == null) {
+            www.LoadImageIntoTexture(texture);
+            Photo.texture = texture;
         }
     }
 }
