@@ -3,7 +3,7 @@ using com.shephertz.app42.paas.sdk.csharp;
 using com.shephertz.app42.paas.sdk.csharp.game;
 
 /// <summary>
-/// Keeps the best score on the device in PlayerPrefs under the key in index and mirrors it to the
+/// Keeps the best score on the device in PlayerPrefs under scoreKey and mirrors it to the
 /// App42 score board named by gameName.
 /// </summary>
 public class ScoreManager : Singleton<ScoreManager> {
@@ -18,7 +18,7 @@ public class ScoreManager : Singleton<ScoreManager> {
 		private int MAX_GLOBAL = 50;
 		private int MAX_FRIEND = 50;
 
-		private string index = "score";
+		private string scoreKey = "score";
 
 		public class App42ScoreCallback : App42CallBack
 		{
@@ -222,15 +222,15 @@ public class ScoreManager : Singleton<ScoreManager> {
 		protected bool SaveLocal (float score)
 		{
 		
-				if (PlayerPrefs.HasKey (index)) {
+				if (PlayerPrefs.HasKey (scoreKey)) {
 			
-						if (PlayerPrefs.GetFloat (index) <= score) {
-								PlayerPrefs.SetFloat (index, score);
+						if (PlayerPrefs.GetFloat (scoreKey) <= score) {
+								PlayerPrefs.SetFloat (scoreKey, score);
 								PlayerPrefs.Save ();
 								return true;
 						}
 				} else {
-						PlayerPrefs.SetFloat (index, score);
+						PlayerPrefs.SetFloat (scoreKey, score);
 						PlayerPrefs.Save ();
 						return true;
 				}
@@ -243,8 +243,8 @@ public class ScoreManager : Singleton<ScoreManager> {
 		/// </summary>
 		public float Get ()
 		{
-				if (!PlayerPrefs.HasKey (index))
+				if (!PlayerPrefs.HasKey (scoreKey))
 						return 0;
-				return PlayerPrefs.GetFloat (index);
+				return PlayerPrefs.GetFloat (scoreKey);
 		}
 }
