@@ -43,7 +43,7 @@ public class SwipeInput : MonoBehaviour,
 		Vector2 delta = eventData.position - firstSwipe;
 		if (allow) {
 			if (OnSwipe != null) {
-				OnSwipe ((float) delta.x, (float) delta.y);
+				OnSwipe (delta.x, delta.y);
 			}
 		}
 	}
