@@ -37,9 +37,9 @@ public class ItemButton : MonoBehaviour
     /// Any unexpected store error reaches every button, so each live button shows its own popup
     /// with the numeric code.
     /// </summary>
-    void OnUnexpectedStoreError(int obj)
+    void OnUnexpectedStoreError(int errorCode)
     {
-        Singleton<MessagePopup>.Instance.Show("Error :"+ obj.ToString());
+        Singleton<MessagePopup>.Instance.Show("Error :"+ errorCode.ToString());
     }
 
     /// <summary>

@@ -49,8 +49,8 @@ public class SoomlaStoreAdapter : MonoBehaviour,IStoreAdapter {
     /// <summary>
     /// Soomla error code is only logged.
     /// </summary>
-    private void OnUnexpectedStoreError(int obj) {
-        Debug.LogWarning(obj);
+    private void OnUnexpectedStoreError(int errorCode) {
+        Debug.LogWarning(errorCode);
     }
 
     private void OnSoomlaStoreInitialized() {
