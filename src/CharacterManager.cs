@@ -28,11 +28,11 @@ public class CharacterManager : Singleton<CharacterManager>
             Destroy(SpawnPoint.transform.GetChild(a).gameObject);
         }
 
-        // "egrang_1" is the default set. It is granted whenever its balance is zero, so there is
+        // EGRANG_ONE is the default set. It is granted whenever its balance is zero, so there is
         // always something to equip.
-        if (StoreInventory.GetItemBalance("egrang_1") == 0)
+        if (StoreInventory.GetItemBalance(EGRANG_ONE.ID) == 0)
         {
-            StoreInventory.GiveItem("egrang_1", 1);
+            StoreInventory.GiveItem(EGRANG_ONE.ID, 1);
         }
 
         bool hasEquip = false;
@@ -58,10 +58,10 @@ public class CharacterManager : Singleton<CharacterManager>
         }
 
         // If no set is equipped, the default is equipped and the same search runs again. If
-        // "egrang_1" is missing from Sets, nothing spawns.
+        // EGRANG_ONE.ID is missing from Sets, nothing spawns.
         if (hasEquip == false)
         {
-            StoreInventory.EquipVirtualGood("egrang_1");
+            StoreInventory.EquipVirtualGood(EGRANG_ONE.ID);
             for (int a = 0; a < Sets.Length; a++)
             {
                 if (StoreInventory.IsVirtualGoodEquipped(Sets[a].Name))
